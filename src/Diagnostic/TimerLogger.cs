@@ -103,7 +103,7 @@ namespace Utilities.Diagnostic
 			}
 
 			// Create file writer
-			StreamWriter sw = new StreamWriter(ErrorLogger.FullFilePath, false);
+			StreamWriter sw = new StreamWriter(FullFilePath, false);
 			// Close file writer
 			sw.Close();
 		}
