@@ -78,10 +78,12 @@ namespace Utilities.Tests
             try
             {
                 Assert.Equal(ProgressBarState.Continue, Event.ThrowSkipCancelable("title", "item", 10));
-                cancel = true;
-                Assert.Equal(ProgressBarState.Cancel, Event.ThrowSkipCancelable("title", "item", 10));
                 skip = true;
                 Assert.Equal(ProgressBarState.SkipIteration, Event.ThrowSkipCancelable("title", "item", 10));
+                cancel = true;
+                Assert.Equal(ProgressBarState.SkipIteration, Event.ThrowSkipCancelable("title", "item", 10));
+                skip = false;
+                Assert.Equal(ProgressBarState.Cancel, Event.ThrowSkipCancelable("title", "item", 10));
             }
             finally
             {
