@@ -63,8 +63,10 @@ namespace Example
             ErrorLogger.OutputDirectory = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "UtilitiesExample");
             new ErrorLogger("Example error entry");
             TimerLogger.WriteLine("Example timer entry");
+            new PerformanceLogger("Example performance entry");
             Console.WriteLine("Error log: " + Path.Combine(ErrorLogger.OutputDirectory, ErrorLogger.OutputFileName));
             Console.WriteLine("Timer log: " + Path.Combine(TimerLogger.OutputDirectory, TimerLogger.OutputFileName));
+            Console.WriteLine("Performance log: " + Path.Combine(PerformanceLogger.OutputDirectory, PerformanceLogger.OutputFileName));
         }
     }
 }

@@ -81,7 +81,7 @@ namespace Utilities
                             // Throws if the source-language column is missing from the table or a
                             // cell is null, since Trim is called on the field value.
                             var stName = r.Field<string>(tagPriorLanguage).Trim();
-                            return stText.Contains(stName);
+                            return stName != "" && stText.Contains(stName);
                         });
 
                         // Only the first matching row in table order is used, so with overlapping
@@ -89,7 +89,7 @@ namespace Utilities
                         if (drs.Any())
                         {
                             var result = drs.First();
-                            if (result.Table.Columns.Contains(tagSelectedLanguage))
+                            if (result.Table.Columns.Contains(tagSelectedLanguage) && result[tagSelectedLanguage].ToString().Trim() != "")
                             {
                                 var priorText = result[tagPriorLanguage].ToString().Trim();
                                 var selectedText = result[tagSelectedLanguage].ToString().Trim();
@@ -117,10 +117,9 @@ namespace Utilities
                         if (drs.Any())
                         {
                             var result = drs.First();
-                            if (result.Table.Columns.Contains(tagSelectedLanguage))
+                            // An empty or DBNull target cell keeps the given text.
+                            if (result.Table.Columns.Contains(tagSelectedLanguage) && result[tagSelectedLanguage].ToString().Trim() != "")
                             {
-                                // A DBNull target cell yields "", replacing the text with an empty
-                                // string.
                                 stTranslatedText = result[tagSelectedLanguage].ToString().Trim();
                             }
                         }

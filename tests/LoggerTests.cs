@@ -25,7 +25,7 @@ namespace Utilities.Tests
         }
 
         [Fact]
-        public void ErrorLogger_AppendsToErrorLog()
+        public void ErrorAndPerformanceLoggers_AppendToTheirOwnLogs()
         {
             new ErrorLogger(new InvalidOperationException("boom"));
             new ErrorLogger("plain message");
@@ -34,12 +34,16 @@ namespace Utilities.Tests
             new PerformanceLogger(new Exception("hidden exception"), false);
 
             string[] lines = File.ReadAllLines(Path.Combine(dir, "error.log"));
+            Assert.Equal(2, lines.Length);
             Assert.StartsWith("<", lines[0]);
             Assert.Contains("<System.InvalidOperationException>: System.InvalidOperationException: boom", lines[0]);
             Assert.EndsWith(">: plain message", lines[1]);
-            Assert.DoesNotContain("hidden", Read("error.log"));
-            Assert.EndsWith(">: performance entry", lines[2]);
+            Assert.EndsWith(">: performance entry", Read("performance.log").TrimEnd());
+            Assert.DoesNotContain("hidden", Read("performance.log"));
 
+            PerformanceLogger.RefreshLog();
+            Assert.Equal("", Read("performance.log"));
+            Assert.Contains("plain message", Read("error.log"));
             ErrorLogger.RefreshLog();
             Assert.Equal("", Read("error.log"));
         }

@@ -9,7 +9,7 @@ namespace Utilities.Tests
         public void TranslateText_UsesTheLanguageColumns()
         {
             LanguageTranslationUtil.LanguageDT = Tables.Language("Floor", "楼层", "Beam", "梁");
-            LanguageTranslationUtil.SpreadLanguageDT = Tables.Language("Column", "柱");
+            LanguageTranslationUtil.SpreadLanguageDT = Tables.Language(" ", "空", "Column", "柱");
 
             Assert.Equal("楼层", LanguageTranslationUtil.TranslateText(" Floor ", 1));
             Assert.Equal("Beam", LanguageTranslationUtil.TranslateText("梁", 1, 0));

@@ -10,7 +10,7 @@ namespace Utilities.Diagnostic
 	public class PerformanceLogger
     {
 		/// <summary>
-		/// Never used by this class's public members, which all delegate to ErrorLogger.
+		/// Name of the performance log file that every PerformanceLogger write goes to.
 		/// </summary>
 		protected static string fname = "performance.log";
         internal static string defaultPath = CommonLogFilesDir;
@@ -56,9 +56,7 @@ namespace Utilities.Diagnostic
 		/// <param name="e">An exception object</param>
 		public PerformanceLogger(System.Exception e)
 		{
-			// All constructors forward to ErrorLogger, so entries go to error.log, not
-			// performance.log.
-			new ErrorLogger(e);
+			Log("<" + DateTime.Now.ToString() + "><" + e.GetType().ToString() + ">: " + e.ToString(), true);
 		}
 		/// <summary>
 		/// When show is false nothing is written.
@@ -67,7 +65,7 @@ namespace Utilities.Diagnostic
 		{
 		    if (show)
 		    {
-				new ErrorLogger(e);
+				Log("<" + DateTime.Now.ToString() + "><" + e.GetType().ToString() + ">: " + e.ToString(), true);
 		    }
 		}
 
@@ -77,7 +75,7 @@ namespace Utilities.Diagnostic
 		/// <param name="e">Log message</param>
 		public PerformanceLogger(string e)
 		{
-			new ErrorLogger(e);
+			Log("<" + DateTime.Now.ToString() + ">: " + e, true);
 		}
 
         /// <summary>
@@ -88,7 +86,7 @@ namespace Utilities.Diagnostic
         {
             if (show)
             {
-                new ErrorLogger(e);
+                Log("<" + DateTime.Now.ToString() + ">: " + e, true);
             }
         }
 
@@ -103,13 +101,12 @@ namespace Utilities.Diagnostic
 				Directory.CreateDirectory(defaultPath);
 			}
 
-			// Truncates error.log rather than performance.log, while only this class's directory
-			// is created beforehand.
-			new StreamWriter(ErrorLogger.FullFilePath, false).Close();
+			// Opening with append false truncates the file to zero length.
+			new StreamWriter(FullFilePath, false).Close();
 		}
 
         /// <summary>
-        /// Not called from any member of this class.
+        /// Append one line to the performance log.
         /// </summary>
         private static void Log(string e, bool show)
         {
