@@ -80,25 +80,25 @@ namespace Utilities
             string stHeader = "";
             switch (idxIcon)
             {
-                case 16:
+                case (int)MessageBoxIcon.Error:
                     if (selectedLanguage == 0)
                         stHeader = "Error";
                     else if (selectedLanguage == 1)
                         stHeader = "错误";
                     break;
-                case 48:
+                case (int)MessageBoxIcon.Warning:
                     if (selectedLanguage == 0)
                         stHeader = "Warning";
                     else if (selectedLanguage == 1)
                         stHeader = "警告";
                     break;
-                case 32:
+                case (int)MessageBoxIcon.Question:
                     if (selectedLanguage == 0)
                         stHeader = "Question";
                     else if (selectedLanguage == 1)
                         stHeader = "疑問";
                     break;
-                case 64:
+                case (int)MessageBoxIcon.Information:
                     if (selectedLanguage == 0)
                         stHeader = "Information";
                     else if (selectedLanguage == 1)
