@@ -33,8 +33,6 @@ namespace Utilities
             string stTitle;
             int idxBtn;
             int idxIcon;
-            // The title and message are passed to showMessage in swapped parameter order, so
-            // showMessage's first argument carries the message.
             if (getMessage(code, objectVariable, out stTitle, out msg, out idxBtn, out idxIcon))
             {
                 dRes = showMessage(msg, stTitle, idxBtn, idxIcon);
@@ -200,11 +198,11 @@ namespace Utilities
             return false;
         }
 
-        private static DialogResult showMessage(string stTitle, string msg, int idxBtn, int idxIcon)
+        private static DialogResult showMessage(string msg, string stTitle, int idxBtn, int idxIcon)
         {
             // The numbers are cast directly to the WinForms enums, so table values must be valid
             // MessageBoxButtons and MessageBoxIcon codes.
-            return MessageBox.Show(stTitle, msg, (MessageBoxButtons)idxBtn, (MessageBoxIcon)idxIcon);
+            return MessageBox.Show(msg, stTitle, (MessageBoxButtons)idxBtn, (MessageBoxIcon)idxIcon);
         }
 
         private static DialogResult showDefaultMessage(string errorCode)
