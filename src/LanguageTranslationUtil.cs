@@ -68,8 +68,7 @@ namespace Utilities
 
             if (stTranslatedText != "" && DT != null)
             {
-                string tagPriorLanguage;
-                tagPriorLanguage = MessageBoxUtil.getLanguageTag(priorLanguage);
+                var tagPriorLanguage = MessageBoxUtil.getLanguageTag(priorLanguage);
                 var tagSelectedLanguage = MessageBoxUtil.getLanguageTag(selectedLanguage);
 
                 if (tagPriorLanguage != "" && tagSelectedLanguage != "")
