@@ -10,7 +10,7 @@ namespace Utilities.Diagnostic
 	public class TimerLogger
     {
 		/// <summary>
-		/// Unlike the other loggers, entries from this class really go to this file.
+		/// Name of the timer log file that every TimerLogger write goes to.
 		/// </summary>
 		protected static string fname = "timer.log";
         /// <summary>
